@@ -8,7 +8,8 @@ public class MenuManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        // A game over leaves timeScale at 0 across the load back to the menu.
+        Time.timeScale = 1;
     }
 
     // Update is called once per frame
