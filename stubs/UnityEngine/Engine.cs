@@ -96,7 +96,7 @@ namespace UnityEngine
         static void Send(Component c, string message, params object[] args)
         {
             MethodInfo method = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (c is MonoBehaviour && method != null && method.GetParameters().Length == args.Length)
+            if (c is MonoBehaviour && method != null)
                 method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
@@ -109,8 +109,9 @@ namespace UnityEngine
 
         // Clones an object with its children: each component a new instance with its public fields
         // copied, references inside the original pointed at their copies.
-        internal static GameObject Copy(GameObject original, Dictionary<object, object> copies)
+        internal static GameObject Copy(GameObject original)
         {
+            var copies = new Dictionary<object, object>();
             GameObject copy = Clone(original, copies);
             foreach (KeyValuePair<object, object> pair in copies.Where(pair => pair.Key is Component && !(pair.Key is Transform)).ToList())
                 foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))

@@ -11,8 +11,7 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var copies = new Dictionary<object, object>();
-            GameObject copy = Engine.Copy(original, copies);
+            GameObject copy = Engine.Copy(original);
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
