@@ -22,7 +22,7 @@ namespace UnityEngine
         public static bool QuitCalled { get; set; }
 
         // The active objects of the scene, in the order they were made.
-        public static IEnumerable<GameObject> Objects => objects.Where(o => o.inScene && o.activeInHierarchy);
+        public static IEnumerable<GameObject> Objects => objects.Where(o => o.live);
 
         public static void AddScene(int buildIndex, string name, Action build) => scenes[buildIndex] = (name, build);
 
@@ -39,14 +39,14 @@ namespace UnityEngine
             List<GameObject> active = Objects.ToList();
             foreach (GameObject o in active)
                 foreach (Component c in o.components.ToList())
-                    if (c is MonoBehaviour && o.activeInHierarchy && started.Add(c)) Send(c, "Start");
+                    if (o.activeInHierarchy && started.Add(c)) Send(c, "Start");
             foreach (GameObject o in active)
                 foreach (Component c in o.components.ToList())
                     if (o.activeInHierarchy) Send(c, "Update");
 
             var now = new HashSet<(Collider, Collider)>();
             // Objects made during this frame join the next one, after their Start.
-            List<Collider> colliders = active.Where(o => o.inScene && o.activeInHierarchy).Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToList();
+            List<Collider> colliders = active.Where(o => o.live).Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToList();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
@@ -88,7 +88,7 @@ namespace UnityEngine
 
         static void Trigger(Collider receiver, string message, Collider other)
         {
-            if (!receiver.gameObject.inScene || !receiver.gameObject.activeInHierarchy) return;
+            if (!receiver.gameObject.live) return;
             foreach (Component c in receiver.gameObject.components.ToList()) Send(c, message, other);
         }
 

@@ -40,6 +40,7 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool inScene => !destroyed && (transform.parent == null ? !prefab : transform.parent.gameObject.inScene);
+        internal bool live => inScene && activeInHierarchy;
 
         public void SetActive(bool value) => activeSelf = value;
 
