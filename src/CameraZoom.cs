@@ -45,6 +45,6 @@ public class CameraZoom : MonoBehaviour
 
         // Pitch is always forced to 60 degrees at the end, so the tilt from LookAt above never
         // lasts.
-        transform.rotation = Quaternion.Euler(new Vector3(60f, transform.rotation.y, transform.rotation.z));
+        transform.rotation = Quaternion.Euler(new Vector3(60f, transform.eulerAngles.y, transform.eulerAngles.z));
     }
 }

@@ -124,6 +124,17 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
 
+        // Degrees from 0 to 360 around x, y and z, the angles that Quaternion.Euler takes back.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Vector3 f = forward, r = rotation * new Vector3(1, 0, 0), u = rotation * Vector3.up;
+                Vector3 a = new Vector3(MathF.Asin(Math.Clamp(-f.y, -1f, 1f)), MathF.Atan2(f.x, f.z), MathF.Atan2(r.y, u.y)) * (180 / MathF.PI);
+                return new Vector3((a.x + 360) % 360, (a.y + 360) % 360, (a.z + 360) % 360);
+            }
+        }
+
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
     }
 }
