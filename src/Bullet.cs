@@ -10,7 +10,7 @@ public class Bullet : MonoBehaviour
     public float BulletDamage;
     public float BulletLife;
     public int PlayerNumber;
-    bool BuletType;
+    bool ShotType;
     public int Player;
 
     // Start is called before the first frame update
@@ -20,8 +20,8 @@ public class Bullet : MonoBehaviour
 
         // The tag set by PlayerController picks the shot kind: false is a kill shot, true is an
         // infecting shot.
-        if (gameObject.tag == "KillBullet") BuletType = false;
-        else if (gameObject.tag == "InfBullet") BuletType = true;
+        if (gameObject.tag == "KillBullet") ShotType = false;
+        else if (gameObject.tag == "InfBullet") ShotType = true;
     }
 
     // Update is called once per frame
@@ -35,7 +35,7 @@ public class Bullet : MonoBehaviour
         if (other.tag == "Neutral" || other.tag == "Red" || other.tag == "Blue")
         { 
             // Every hit counts as 1, whatever BulletDamage holds.
-            other.GetComponent<Hp_System>().InfectedHp(1, PlayerNumber, BuletType);
+            other.GetComponent<Hp_System>().InfectedHp(1, PlayerNumber, ShotType);
             Destroy(this.gameObject);
         }
     }
