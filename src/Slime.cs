@@ -6,7 +6,7 @@ public class Slime : MonoBehaviour
 {
     public List<GameObject> PointsSpans;
     public GameObject SlimeTake;
-    int mi = 0;
+    int Splits = 0;
 
     // Start is called before the first frame update
     void Start()
@@ -27,18 +27,18 @@ public class Slime : MonoBehaviour
         if (transform.localScale.x <= 1) transform.localScale = new Vector3(transform.localScale.x + Time.deltaTime * 0.04f, transform.localScale.y + Time.deltaTime * 0.04f, transform.localScale.z + Time.deltaTime * 0.04f);      
     }
 
-    public void SpawnSlimers(String time)
+    public void SpawnSlimers(String parentTag)
     {
-        // A slime must reach full size to split, and mi lets it split only once.
-        if(transform.localScale.x >= 1 && mi==0)
+        // A slime must reach full size to split, and Splits lets it split only once.
+        if(transform.localScale.x >= 1 && Splits==0)
         {
-            mi++;
+            Splits++;
             for (int i = 0; i < PointsSpans.Count; i++)
             {
                 // The copy is cloned from this object, so it keeps this Slime and its spawn points
                 // and can split again later.
                 GameObject Enemy = Instantiate(gameObject, PointsSpans[i].transform.position, transform.rotation);
-                Enemy.tag = time;
+                Enemy.tag = parentTag;
                 // Copies start with 5 kill points and the same tag as the parent, so they stay
                 // converted.
                 Enemy.GetComponent<Hp_System>().HpInfected = 5;
