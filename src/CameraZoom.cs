@@ -35,7 +35,7 @@ public class CameraZoom : MonoBehaviour
             if (gameObject.GetComponent<Camera>().fieldOfView > 35 || dis > 25) gameObject.GetComponent<Camera>().fieldOfView = calculated;
 
         }
-        else if ((dis >= 43))
+        else if (dis >= 43)
         {
             print("2");
             gameObject.transform.position = Vector3.Lerp(transform.position, new Vector3(12.82f, 25.2f, -8.6f), 2f * Time.deltaTime); 

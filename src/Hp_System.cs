@@ -243,8 +243,7 @@ public class Hp_System : MonoBehaviour
                 // Slimes split into new slimes of the same colour before being destroyed.
                 if (IsSlime)
                 {
-                    string Save = this.gameObject.tag;
-                    this.gameObject.GetComponent<Slime>().SpawnSlimers(Save);  
+                    this.gameObject.GetComponent<Slime>().SpawnSlimers(this.gameObject.tag);  
                 }                
                 Destroy(gameObject);
             }
