@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of the game, driven as the example drives them: its scenes, its input lines and the
+/// The game, driven as the example drives them: its scenes, its input lines and the
 /// stand-in's frames, read off the scripts' objects and UI.
 /// </summary>
 public class GameTests
