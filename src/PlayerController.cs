@@ -34,24 +34,24 @@ public class PlayerController : MonoBehaviour
                 // positive gives a kill shot.
                 if (Input.GetAxis("LeftTrigger1") < 0)
                 {
-                    GameObject game = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
-                    Renderer rend = game.GetComponent<Renderer>();
+                    GameObject bullet = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
+                    Renderer rend = bullet.GetComponent<Renderer>();
                     // The infecting shot takes the player's team colour, which matches the colour
                     // of creatures it converts.
                     rend.material.SetColor("_Color", new Color32(219, 56, 56, 255));
                     // The tag must be set before Bullet.Start runs on the next frame, since that
                     // is when the shot kind is read.
-                    game.tag = "InfBullet";
-                    game.GetComponent<Bullet>().PlayerNumber = 1;
+                    bullet.tag = "InfBullet";
+                    bullet.GetComponent<Bullet>().PlayerNumber = 1;
                     cont1 = 0;
                 }
                 if (Input.GetAxis("LeftTrigger1") > 0)
                 {
-                    GameObject game = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
-                    Renderer rend = game.GetComponent<Renderer>();
+                    GameObject bullet = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
+                    Renderer rend = bullet.GetComponent<Renderer>();
                     rend.material.SetColor("_Color", new Color32(82, 203, 83, 255));
-                    game.tag = "KillBullet";
-                    game.GetComponent<Bullet>().PlayerNumber = 1;
+                    bullet.tag = "KillBullet";
+                    bullet.GetComponent<Bullet>().PlayerNumber = 1;
                     cont1 = 0;
                 }
             }
@@ -62,20 +62,20 @@ public class PlayerController : MonoBehaviour
             {
                 if (Input.GetAxis("LeftTrigger2") < 0)
                 {
-                    GameObject game = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
-                    Renderer rend = game.GetComponent<Renderer>();
+                    GameObject bullet = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
+                    Renderer rend = bullet.GetComponent<Renderer>();
                     rend.material.SetColor("_Color", new Color32(56, 78, 219, 255));
-                    game.tag = "InfBullet";
-                    game.GetComponent<Bullet>().PlayerNumber = 2;
+                    bullet.tag = "InfBullet";
+                    bullet.GetComponent<Bullet>().PlayerNumber = 2;
                     cont2 = 0;
                 }
                 if (Input.GetAxis("LeftTrigger2") > 0)
                 {
-                    GameObject game = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
-                    Renderer rend = game.GetComponent<Renderer>();
+                    GameObject bullet = Instantiate(Bullet, gameObject.transform.position, transform.rotation);
+                    Renderer rend = bullet.GetComponent<Renderer>();
                     rend.material.SetColor("_Color", new Color32(82, 203, 83, 255));
-                    game.tag = "KillBullet";
-                    game.GetComponent<Bullet>().PlayerNumber = 2;
+                    bullet.tag = "KillBullet";
+                    bullet.GetComponent<Bullet>().PlayerNumber = 2;
                     cont2 = 0;
                 }
             }
